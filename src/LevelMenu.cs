@@ -36,8 +36,8 @@ public class LevelMenu : MonoBehaviour
         Instantiate(ctx.getLandscape(ctx.curLandscape), pos, rot);
 
         // landscape object
-        if (ctx.getLandscapeObject(ctx.curModel) != null)
-            Instantiate(ctx.getLandscapeObject(ctx.curModel), pos, rot);
+        if (ctx.getLandscapeObject(ctx.curLandscape) != null)
+            Instantiate(ctx.getLandscapeObject(ctx.curLandscape), pos, rot);
     }
 
     ///<summary>
