@@ -13,11 +13,11 @@ public static class Program
         Engine.LoadLevel(Context.LEVEL_MENU);
         Run(1);
         string line;
-        while (!Engine.HasQuit && (line = Console.ReadLine()) != null && line.Trim() != "quit")
+        while (!Engine.HasQuit && (line = Console.ReadLine()?.Trim()) != null && line != "quit")
         {
-            if (line.Trim().Length > 0)
+            if (line.Length > 0)
             {
-                Command(line.Trim());
+                Command(line);
             }
         }
     }

@@ -40,7 +40,7 @@ namespace UnityEngine
         /// <summary>Empties the scene, the levels, the resources and the input.</summary>
         public static void Reset()
         {
-            scene.ToList().ForEach(Kill);
+            ClearScene();
             Levels.Clear();
             resources.Clear();
             axes.Clear();
@@ -52,6 +52,11 @@ namespace UnityEngine
             pendingLevel = -1;
             click = null;
             Level = -1;
+        }
+
+        private static void ClearScene()
+        {
+            scene.ToList().ForEach(Kill);
             Physics.Reset();
         }
 
@@ -71,8 +76,7 @@ namespace UnityEngine
         /// <summary>Destroys the running scene's objects and builds the level's scene.</summary>
         public static void LoadLevel(int level)
         {
-            scene.ToList().ForEach(Kill);
-            Physics.Reset();
+            ClearScene();
             Level = level;
             Levels[level]();
         }

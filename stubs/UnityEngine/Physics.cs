@@ -84,14 +84,14 @@ namespace UnityEngine
         /// </summary>
         internal static void Step(List<GameObject> live)
         {
-            List<Collider> colliders = live.SelectMany(o => o.components.OfType<Collider>()).ToList();
-            List<Collider> planes = colliders.Where(c => BodyOf(c) is null).ToList();
+            Dictionary<Collider, Rigidbody> owners = live.SelectMany(o => o.components.OfType<Collider>()).ToDictionary(c => c, BodyOf);
+            List<Collider> planes = owners.Keys.Where(c => owners[c] is null).ToList();
             HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
             List<(Rigidbody, Collision)> entered = new List<(Rigidbody, Collision)>();
             foreach (Rigidbody body in live.Select(o => o.rigidbody).Where(b => b is not null))
             {
                 body.Integrate(Time.deltaTime);
-                foreach (Collider c in colliders.Where(c => ReferenceEquals(BodyOf(c), body)))
+                foreach (Collider c in owners.Keys.Where(c => ReferenceEquals(owners[c], body)))
                 {
                     foreach (Collider plane in planes)
                     {
