@@ -19,6 +19,9 @@ public class Joystick : MonoBehaviour
     private Vector2 positionLeft;
     // for multi joystick.
 
+    private Vector2 positionRaw;
+    // position before the dead zone and normalize.
+
     private Vector2 fingerDownPos;
     private float fingerDownTime;
 
@@ -132,6 +135,7 @@ public class Joystick : MonoBehaviour
 	    {
 	        position.y = 0.0f;
 	    }
+        positionRaw = position;
    }
 
     public void Disable()
@@ -146,6 +150,7 @@ public class Joystick : MonoBehaviour
     public void ResetJoystick()
     {
         // Release the finger control and set the joystick back to the default position
+        position = positionRaw;
         if (centerX)
         {
             position.x = 0;
@@ -302,6 +307,7 @@ public class Joystick : MonoBehaviour
 	    {
 	        position.y = -1;
 	    }
+        positionRaw = position;
 
         // Normalize
         float absoluteX = Mathf.Abs(position.x);

@@ -94,15 +94,19 @@ public class JoystickRules : HostTest
     [Fact]
     public void ReleaseCentresTheRightStickAndLeavesTheThrottle()
     {
-        Engine.SetTouch(1, 0.21f * 1024, StickY + 100);
+        Joystick throttle = GameObject.Find("LeftStick").GetComponent<Joystick>();
+        throttle.deadZone = new Vector2(0.2f, 0.2f);
+        throttle.normalize = true;
+
+        Engine.SetTouch(1, 0.21f * 1024, StickY + 50);
         Engine.SetTouch(2, RightX + 100, StickY);
         Frames(2);
         Engine.Release(1);
         Engine.Release(2);
-        Frames(1);
+        Frames(3);
 
         Assert.Equal(0, Controller.ch[1]);
-        Assert.Equal(0, Controller.ch[3], 3);
+        Assert.Equal(-0.375f, Controller.ch[3], 3);
     }
 }
 
