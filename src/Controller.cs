@@ -79,8 +79,7 @@ public class Controller : MonoBehaviour {
       return ch[ind];
     }
     if (ctrlMode == 3) {
-      float temp = 0;
-      temp = ch[ind];
+      float temp = ch[ind];
 	    // In stick layout 1 the pushed channels 1 and 4 are swapped before mixing.
 	    if (ctx.controlMode == 1) {
 			if (ind == 4) {

@@ -12,7 +12,6 @@ public class ControlsHelp : MonoBehaviour {
   // Use this for initialization
   void Start () {
     ctx = Context.getContext();
-    rot = Quaternion.identity;
     // Angles are passed to EulerAngles, which takes radians, not degrees.
     rot = Quaternion.EulerAngles(0, 30, 0);
     pos = new Vector3(4, -1, 0);

@@ -14,7 +14,6 @@ public class ControlsMenu : MonoBehaviour {
   void Start () {
     ctx = Context.getContext();
 
-    rot = Quaternion.identity;
     // Same backdrop setup as the help screen; the angle is in radians.
     rot = Quaternion.EulerAngles(0, 30, 0);
     pos = new Vector3(4, -1, 0);

@@ -14,7 +14,6 @@ public class ExitMenu : MonoBehaviour {
   void Start () {
     ctx = Context.getContext();
 
-    rot = Quaternion.identity;
     // Same display model and landscape as the other menus; the angle is in radians.
     rot = Quaternion.EulerAngles(0, 30, 0);
     pos = new Vector3(4, -1, 0);
@@ -42,8 +41,7 @@ public class ExitMenu : MonoBehaviour {
 
   void OnGUI() {
     ctx = Context.getContext();
-    string s = string.Empty;
-    s = "We recommend our full featured proffesional RC flight simulator:\n" +
+    string s = "We recommend our full featured proffesional RC flight simulator:\n" +
         "\nClearView RC Flight Simulator\n" +
         "\nMore than 140 models of RC planes, helicopters and cars." +
         "\n\nBecome better pilot, start flying now!\n" +

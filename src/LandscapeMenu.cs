@@ -19,7 +19,6 @@ public class LandscapeMenu : MonoBehaviour
     private void Start()
     {
         ctx = Context.getContext();
-        rot = Quaternion.identity;
         rot = Quaternion.EulerAngles(0, 30, 0);
         pos = new Vector3(4, -1f, 0);
         // The preview model is renamed and muted because it only serves as a menu backdrop.

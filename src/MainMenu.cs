@@ -1,6 +1,4 @@
 using System;
-using Object = UnityEngine.Object;
-using Vector3 = UnityEngine.Vector3;
 using UnityEngine;
 
 /// <summary>
@@ -52,7 +50,6 @@ public class MainMenu: MonoBehaviour
         ctx.landscapeObject3 = landscapeObject3;
 
         // place model back
-        rot = Quaternion.identity;
         // The model is placed beside the field origin and turned, like in the other menu scenes.
         rot = Quaternion.EulerAngles(0, 30, 0);
         pos = new Vector3(4, -1f, 0);
@@ -165,7 +162,7 @@ public class MainMenu: MonoBehaviour
         }
 
         // crash test
-        string s = string.Empty;
+        string s;
         // The label reflects the value before this frame's toggle, so a change shows on the next
         // repaint.
         if (ctx.crashTest)

@@ -16,7 +16,6 @@ public class ModelMenu: MonoBehaviour
     private void Start()
     {
         ctx = Context.getContext();
-        rot = Quaternion.identity;
         rot = Quaternion.EulerAngles(0, 30, 0);
         pos = new Vector3(4, -1f, 0);
         GameObject obj = (GameObject)Instantiate(ctx.getModel(ctx.curModel), pos, rot);
