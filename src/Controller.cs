@@ -26,7 +26,7 @@ public class Controller : MonoBehaviour {
   /// Channel 3 (throttle) is returned linear; every other channel goes through the expo curve.
   /// </summary>
   public float getAxis(int ind) {
-    float value = getAxis1(ind);
+    float value = getRawAxis(ind);
     if (ind == 3) {
       return value;
     }
@@ -37,7 +37,7 @@ public class Controller : MonoBehaviour {
   /// <summary>
   /// Returns 0 for channels outside 1..chNum and for channels a mode does not map.
   /// </summary>
-  public float getAxis1(int ind) {
+  public float getRawAxis(int ind) {
     if (ind < 1) {
       return 0; 
     }

@@ -43,7 +43,7 @@ public class HeliController : UnityEngine.MonoBehaviour
   private float thrust;
   private float rot;
 
-  private float pTemp1 = 1.0f;
+  private float pitchThrust = 1.0f;
   private float pTemp2 = 1.0f;
 
   private UnityEngine.Vector3 oldPos = new UnityEngine.Vector3();
@@ -118,15 +118,15 @@ public class HeliController : UnityEngine.MonoBehaviour
     transLift = transLift / transLiftSpeed * transLiftCoef;
 
     // Vertical speed clamped to ±pitchThrustSpd, then mapped into ±pitchCoefThrust.
-    pTemp1 = speedVect.y;
-    if (pTemp1 > 0 && pTemp1 > pitchThrustSpd) {
-      pTemp1 = pitchThrustSpd;
+    pitchThrust = speedVect.y;
+    if (pitchThrust > 0 && pitchThrust > pitchThrustSpd) {
+      pitchThrust = pitchThrustSpd;
     }
-    if (pTemp1 < 0 && pTemp1 < -pitchThrustSpd) {
-      pTemp1 = -pitchThrustSpd;
+    if (pitchThrust < 0 && pitchThrust < -pitchThrustSpd) {
+      pitchThrust = -pitchThrustSpd;
     }
-    pTemp1 = pTemp1 / pitchThrustSpd;
-    pTemp1 = pTemp1 * pitchCoefThrust;
+    pitchThrust = pitchThrust / pitchThrustSpd;
+    pitchThrust = pitchThrust * pitchCoefThrust;
 
     // coning
     UnityEngine.Vector3 f0 = heliObj.transform.InverseTransformDirection(
@@ -176,7 +176,7 @@ public class HeliController : UnityEngine.MonoBehaviour
     float k = 1;
     if (fixedPithFlag == 0) {
       thrust = 9.81f * ctl.getAxis(3) * (thrustCoef + thrustCoef * mix);
-      thrust += 9.81f * pTemp1;
+      thrust += 9.81f * pitchThrust;
       // Translational lift follows the sign of thrust so it adds in both directions.
       thrust += System.Math.Sign(thrust) * 9.81f * transLift;
       heliObj.audio.pitch = 1 + ctl.getAxis(3) * thrustCoef * 0.1f * pitchCoefAudio;
@@ -187,7 +187,7 @@ public class HeliController : UnityEngine.MonoBehaviour
         k = 0;
       }
       thrust = 9.81f * k * (thrustCoef + thrustCoef * mix);
-      thrust += 9.81f * pTemp1 * k;
+      thrust += 9.81f * pitchThrust * k;
       thrust += System.Math.Sign(thrust) * 9.81f * transLift * k;
       heliObj.audio.pitch = 1 + ctl.getAxis(3) * thrustCoef * 0.1f * pitchCoefAudio;
     }

@@ -12,11 +12,11 @@ public class LevelMenu : MonoBehaviour
     private Vector3 pos;
 
     /// <summary>
-    /// While flag is nonzero the help panels are drawn, and 0 hides them. A time of -1 means no
-    /// crash countdown is running.
+    /// While helpFlag is nonzero the help panels are drawn, and 0 hides them. A crashTime of -1
+    /// means no crash countdown is running.
     /// </summary>
-    private float flag = 1;
-    private float time = -1;
+    private float helpFlag = 1;
+    private float crashTime = -1;
 
     /// <summary>
     ///  Start
@@ -65,7 +65,7 @@ public class LevelMenu : MonoBehaviour
         }
 
         // Once the help is dismissed, only the two top buttons are drawn.
-        if (flag == 0)
+        if (helpFlag == 0)
         {
             return;
         }
@@ -86,16 +86,16 @@ public class LevelMenu : MonoBehaviour
         // On Windows, any nonzero value on axis 3 dismisses the help.
         if (SystemInfo.operatingSystem.IndexOf("Windows") >= 0 && ctx.ctl.getAxis(3) != 0)
         {
-            flag = 0;
+            helpFlag = 0;
         }
         // The panels sit over the two stick areas, and tapping either one dismisses both.
         if(GUI.Button(new Rect(getX(.01f), getY(.39f), getX(.4f), getY(.6f)), s))
         {
-            flag = 0;
+            helpFlag = 0;
         }
         if (GUI.Button(new Rect(getX(.59f), getY(.39f), getX(.4f), getY(.6f)), s2))
         {
-            flag = 0;
+            helpFlag = 0;
         }
     }
 
@@ -141,16 +141,16 @@ public class LevelMenu : MonoBehaviour
 
                 GameObject obj = (GameObject)Instantiate(ctx.getModelC(ctx.curModel), pos, rot);
                 obj.name = "ModelObject";
-                time = 0;
+                crashTime = 0;
             }
         }
-        if (time >= 0)
+        if (crashTime >= 0)
         {
-            time = time + Time.deltaTime;
+            crashTime = crashTime + Time.deltaTime;
             // The countdown adds up frame time, so it lasts about 3 s at any frame rate.
-            if (time > 3f)
+            if (crashTime > 3f)
             {
-                time = 0;
+                crashTime = 0;
                 Application.LoadLevel(Context.LEVEL_PLAY);
             }
         }

@@ -39,9 +39,9 @@ public class ControllerRules : HostTest
         ctl.setAxis(0, 0.5f);
         ctl.setAxis(11, 0.5f);
 
-        Assert.Equal(1, ctl.getAxis1(5));
+        Assert.Equal(1, ctl.getRawAxis(5));
         Assert.Equal(0, Controller.ch[0]);
-        Assert.Equal(0, ctl.getAxis1(11));
+        Assert.Equal(0, ctl.getRawAxis(11));
     }
 
     [Theory]
@@ -54,13 +54,13 @@ public class ControllerRules : HostTest
         Engine.SetAxis(axis, 0.5f);
         Engine.SetAxis(axis + "1", 0.125f);
 
-        Assert.Equal(0.875f, ctl.getAxis1(channel));
+        Assert.Equal(0.875f, ctl.getRawAxis(channel));
     }
 }
 
 public class JoystickRules : HostTest
 {
-    private const float RightX = 0.79f * 1024, StickY = 0.31f * 768;
+    private static readonly float RightX = 0.79f * Screen.width, StickY = 0.31f * Screen.height;
 
     public JoystickRules()
     {
@@ -98,7 +98,7 @@ public class JoystickRules : HostTest
         throttle.deadZone = new Vector2(0.2f, 0.2f);
         throttle.normalize = true;
 
-        Engine.SetTouch(1, 0.21f * 1024, StickY + 50);
+        Engine.SetTouch(1, 0.21f * Screen.width, StickY + 50);
         Engine.SetTouch(2, RightX + 100, StickY);
         Frames(2);
         Engine.Release(1);
