@@ -5,7 +5,7 @@ using Xunit;
 public class FlightTests : HostTest
 {
     // Stick centres in pixels, origin at the bottom left, as the host's flight scene places them.
-    private const float LeftX = 0.21f * 1024, StickY = 0.31f * 768;
+    private static readonly float LeftX = 0.21f * Screen.width, StickY = 0.31f * Screen.height;
 
     public FlightTests()
     {
